@@ -57,6 +57,7 @@ public static class Game
                 if (toggle != null) toggle.isOn = !toggle.isOn;
                 break;
             case "wait":
+                // The last of these frames is the one that follows every line.
                 for (int frames = (int)Math.Round(float.Parse(name, CultureInfo.InvariantCulture) / Time.deltaTime); frames > 1; frames--) Engine.Frame();
                 break;
             case "pause":
