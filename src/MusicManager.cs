@@ -54,9 +54,11 @@ public class MusicManager : MonoBehaviour
 
     void Update()
     {
-        // The isSwitchingTrack check stops a new fade from starting every frame while one is
-        // already running.
-        if (isMusicPlaying && !isSwitchingTrack && !audioSource.isPlaying && musicTracks.Length > 0)
+        // The fade starts fadeDuration before the clip ends, so it fades the clip's last part. The
+        // isSwitchingTrack check stops a new fade from starting every frame while one is already
+        // running.
+        if (isMusicPlaying && !isSwitchingTrack && musicTracks.Length > 0 &&
+            (!audioSource.isPlaying || audioSource.time >= audioSource.clip.length - fadeDuration))
         {
             PlayNextTrack();
         }
@@ -99,7 +101,8 @@ public class MusicManager : MonoBehaviour
         // Puts back the volume from before the fade, so the volume setting is kept for the next
         // track.
         audioSource.volume = startVolume;
-        audioSource.Play();
+        // Music paused during the fade stays paused; PlayMusic starts the next track.
+        if (isMusicPlaying) audioSource.Play();
         isSwitchingTrack = false;
     }
 

@@ -24,6 +24,7 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         float position;
+        public float time => position;
 
         /// <summary>Starts the clip from the beginning, or resumes it where Pause left it.</summary>
         public void Play()

@@ -13,7 +13,11 @@ public class AudioTests
         MusicManager music = MusicManager.Instance;
         music.SetVolume(0.5f);
 
-        Play.Do("wait 15");
+        Play.Do("wait 2.5");
+        Assert.True(music.audioSource.isPlaying && music.audioSource.volume < 0.5f);
+        Play.Do("wait 0.6");
+        Assert.Equal(("Track 2", true), (music.audioSource.clip.name, music.audioSource.isPlaying));
+        Play.Do("wait 7.5");
 
         var played = Regex.Matches(Play.Output.ToString(), @"Music: Play (Track \d), volume ([\d.]+)")
             .Select(match => match.Groups[1].Value + " at " + match.Groups[2].Value);
@@ -40,15 +44,15 @@ public class AudioTests
         Play.Do("click VolumeDown");
         Assert.Equal(0.9f, source.volume, 0.001f);
 
-        Play.Do("toggle MusicOn", "wait 5");
+        Play.Do("wait 2.5", "toggle MusicOn", "wait 1");
         Assert.Equal("Музыка: ВЫКЛ", Play.Text("MusicStatus"));
-        Assert.Equal(("Track 1", false), (source.clip.name, source.isPlaying));
+        Assert.Equal(("Track 2", false), (source.clip.name, source.isPlaying));
         Play.Do("click MusicButton");
         Assert.Equal("Музыка: ВКЛ", Play.Text("MusicStatus"));
         Assert.True(source.isPlaying && Play.Get<Toggle>("MusicOn").isOn);
 
         Play.Do("click NextTrack", "wait 1.5");
-        Assert.Equal("Track 2", source.clip.name);
+        Assert.Equal("Track 3", source.clip.name);
     }
 
     [Fact]
