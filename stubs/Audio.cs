@@ -23,13 +23,12 @@ namespace UnityEngine
         public bool loop;
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
-        float position;
-        public float time => position;
+        public float time { get; private set; }
 
         /// <summary>Starts the clip from the beginning, or resumes it where Pause left it.</summary>
         public void Play()
         {
-            if (isPlaying) position = 0f;
+            if (isPlaying) time = 0f;
             isPlaying = clip != null;
             Say("Play", clip, volume);
         }
@@ -43,7 +42,7 @@ namespace UnityEngine
         public void Stop()
         {
             isPlaying = false;
-            position = 0f;
+            time = 0f;
             Say("Stop", clip, volume);
         }
 
@@ -53,9 +52,9 @@ namespace UnityEngine
 
         void Update()
         {
-            if (isPlaying && (position += Time.deltaTime) >= clip.length)
+            if (isPlaying && (time += Time.deltaTime) >= clip.length)
             {
-                position = loop ? position - clip.length : 0f;
+                time = loop ? time - clip.length : 0f;
                 isPlaying = loop;
             }
         }
