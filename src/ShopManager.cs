@@ -98,7 +98,7 @@ public class ShopManager : MonoBehaviour
             }
             else
             {
-                shopItems[index].text.text = $"Куплено\nВыбрать?";
+                shopItems[index].text.text = "Куплено\nВыбрать?";
                 shopItems[index].button.image.color = Color.yellow;
                 shopItems[index].isSelected = false;
             }
