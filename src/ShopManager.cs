@@ -56,8 +56,7 @@ public class ShopManager : MonoBehaviour
     
     void FindMainClickCounter()
     {
-        ClickCounter[] allCounters = FindObjectsOfType<ClickCounter>();
-        foreach (var counter in allCounters)
+        foreach (var counter in FindObjectsOfType<ClickCounter>())
         {
             // Picks a counter from a different scene than the shop, so the shop must be in its own
             // scene, for example loaded additively.
